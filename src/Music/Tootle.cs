@@ -50,9 +50,8 @@ namespace EVTELIO.Music {
                 m_Clock = new Timer();
                 m_Clock.Tick += new EventHandler(m_Clock_Tick);
                 m_Clock.Mode = TimerMode.Periodic;
-                // Timing uses integer division: at 120 BPM, 3840/120 = 32 ticks per second and
-                // 1000/32 = 31 ms. Tempos above 3840 divide by zero.
-                m_Clock.Period = 1000/(3840/m_RuleSet.BeatsPerMinute); // 32nd notes max
+                // A beat is a crotchet, TICKBASE/4 ticks: at 120 BPM a tick lasts 60000/(16*120) = 31 ms.
+                m_Clock.Period = 60000/(NoteBase.TICKBASE/4*m_RuleSet.BeatsPerMinute);
                 m_Clock.Resolution = 0;
                 // Gives the generator thread a second to fill the queues before the first tick.
                 Thread.Sleep(1000);
