@@ -50,12 +50,14 @@ public class ConsoleTests : IDisposable {
     public void Dispose() {
         Console.SetOut(m_Console);
     }
-    string[] Lines(string channel) {
-        string output;
+    // Takes the lock of the synchronized writer that Console.Out wraps, as the player threads still write.
+    string Output() {
         lock (Console.Out) {
-            output = m_Output.ToString();
+            return m_Output.ToString();
         }
-        return output.Split(Environment.NewLine).Where(line => line.Split(' ').ElementAtOrDefault(1) == channel).ToArray();
+    }
+    string[] Lines(string channel) {
+        return Output().Split(Environment.NewLine).Where(line => line.Split(' ').ElementAtOrDefault(1) == channel).ToArray();
     }
 
     [Fact]
@@ -76,7 +78,7 @@ public class ConsoleTests : IDisposable {
             Lines("0").Take(6));
         Assert.Equal(new[] { "ProgramChange 1 42 0", "NoteOff 1 0 0", "NoteOff 1 0 0", "NoteOn 1 52 70", "NoteOff 1 52 0", "NoteOn 1 52 70" },
             Lines("1").Take(6));
-        Assert.StartsWith("ProgramChange 0 40 0" + Environment.NewLine + "ProgramChange 1 42 0", m_Output.ToString());
+        Assert.StartsWith("ProgramChange 0 40 0" + Environment.NewLine + "ProgramChange 1 42 0", Output());
     }
 
     [Fact]
