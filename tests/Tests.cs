@@ -82,6 +82,14 @@ public class ConsoleTests : IDisposable {
     }
 
     [Fact]
+    public void StopBeforeTheClockStartsPlaysNothing() {
+        RuleSet rules = new RuleSet { BeatsPerMinute = 960, Base = 2, Mapper = new[] { Files.Voice(GeneralMidiInstrument.Violin, 0, 90, new Break(), Files.Note(NoteValue.D, 5)) } };
+        new Tootle(Files.Save(rules), Files.Generator(10, "5")).Stop();
+        Thread.Sleep(1500);
+        Assert.Equal(new[] { "ProgramChange 0 40 0" }, Lines("0"));
+    }
+
+    [Fact]
     public void StartsNothingWithoutTwoFiles() {
         Assembly.Load("MathTootle").EntryPoint.Invoke(null, new object[] { new[] { "rules.xml" } });
         Assert.Equal("Usage: MathTootle.exe Rulefile Generatorfile" + Environment.NewLine, m_Output.ToString());

@@ -92,6 +92,8 @@ namespace EVTELIO.Music {
         }
         public void Stop() {
             m_Run = false;
+            // Waits for the play thread, so the clock exists and has started before it is stopped.
+            m_PlayThread.Join();
             m_Clock.Stop();
             m_Clock.Dispose();
             m_Device.Dispose();
