@@ -77,8 +77,7 @@ namespace EVTELIO.Music {
             // Delay start
             for (int i = 0; i < m_RuleSet.Mapper.Length; i++) {
                 for (int j = 0; j < m_RuleSet.Mapper[i].DelayBeats; j++) {
-                    // Each delay beat is a crotchet rest, 8 ticks, which offsets the channel's
-                    // entry.
+                    // Each delay beat is a crotchet rest, which offsets the channel's entry.
                     m_Queues[i].Enqueue(new Break() { NoteDuration = NoteDuration.Crotchet, Punctuation = false });
                 }
             }
